@@ -38,20 +38,21 @@ namespace System.Management
 			} catch (Exception err) {
 				throw new ManagementException("Cannot read WMI_REPOSITORY " + path + ": " + err.Message);
 			}
-			HashSet<string> selected = new HashSet<string>(Regex.Split(match.Groups[1].Value.Trim(), @"\s*,\s*"), StringComparer.OrdinalIgnoreCase);
+			HashSet<string> selected = new HashSet<string>(Regex.Split(match.Groups[1].Value, @"\s*,\s*"), StringComparer.OrdinalIgnoreCase);
 			List<ManagementObject> found = new List<ManagementObject>();
 			ManagementObject current = null;
 			foreach (string line in lines) {
 				string header = line.Trim();
 				int equals = line.IndexOf('=');
+				string name = equals > 0 ? line.Substring(0, equals) : null;
 				if (header.StartsWith("[") && header.EndsWith("]")) {
 					current = null;
 					if (string.Equals(header.Substring(1, header.Length - 2), match.Groups[2].Value, StringComparison.OrdinalIgnoreCase)) {
 						current = new ManagementObject();
 						found.Add(current);
 					}
-				} else if (current != null && equals > 0 && selected.Contains(line.Substring(0, equals))) {
-					current.properties[line.Substring(0, equals)] = line.Substring(equals + 1);
+				} else if (current != null && name != null && selected.Contains(name)) {
+					current.properties[name] = line.Substring(equals + 1);
 				}
 			}
 			return found;
