@@ -18,12 +18,11 @@ namespace HW_info
 		public MainForm()
 		{
 			// The InitializeComponent() call is required for Windows Forms designer support.
-			string strHW , strSM , sMasterHDD , sSlaveHDD , strGPU ;
+			string strHW , strSM , sMasterHDD , sSlaveHDD , strNewLine ;
 			long amountOfMemory ;
 			float gbRAM ;
 			ManagementObjectSearcher searcher ;
-			// strGPU is only ever used as the line break between sections and entries.
-			strGPU = Environment.NewLine ;
+			strNewLine = Environment.NewLine ;
 			
 			InitializeComponent();
 			// The margin between form and text box is captured once after layout and kept fixed
@@ -42,7 +41,7 @@ namespace HW_info
 			
             strHW = "";
             strSM = "";
-            info_textBox.Text += "Model:" + strGPU ;
+            info_textBox.Text += "Model:" + strNewLine ;
             try
 			{
 				searcher = new ManagementObjectSearcher("SELECT Manufacturer,Model,TotalPhysicalMemory FROM Win32_ComputerSystem");
@@ -59,7 +58,7 @@ namespace HW_info
 					gbRAM = (amountOfMemory / 1024f) / 1024f / 1024f ;
 					strSM +=  gbRAM.ToString("F2") + " GB";
 				}
-				info_textBox.Text += Regex.Replace(strHW, @"\s+", " " ) + strGPU + strGPU ;
+				info_textBox.Text += Regex.Replace(strHW, @"\s+", " " ) + strNewLine + strNewLine ;
 			}
 			catch (ManagementException err)
 			{
@@ -68,7 +67,7 @@ namespace HW_info
 				info_textBox.Text += "error: " + err.Message;
 			}
 			
-			info_textBox.Text += "CPU:" + strGPU;
+			info_textBox.Text += "CPU:" + strNewLine;
 			strHW = "";
 			try
 			{
@@ -78,18 +77,18 @@ namespace HW_info
 					strHW += wmi_HW["Name"].ToString().Trim();
 				}
 				strHW = Regex.Replace(strHW, @"\s+", " " ) ;
-				info_textBox.Text += strHW + strGPU;
+				info_textBox.Text += strHW + strNewLine;
 			}
 			catch (ManagementException err)
 			{
 				info_textBox.Text += "error: " + err.Message;
 			}
-			info_textBox.Text += strGPU ;
+			info_textBox.Text += strNewLine ;
 			// strSM was filled by the model query above. If that query failed, this prints an
 			// empty RAM line.
-			info_textBox.Text += "RAM:" + strGPU + strSM + strGPU + strGPU ;
+			info_textBox.Text += "RAM:" + strNewLine + strSM + strNewLine + strNewLine ;
 			
-			info_textBox.Text += "HDD:" + strGPU;
+			info_textBox.Text += "HDD:" + strNewLine;
 			try
 			{
 				searcher = new ManagementObjectSearcher("SELECT Model,SerialNumber,Size FROM Win32_DiskDrive");
@@ -111,17 +110,17 @@ namespace HW_info
 					// Size is in bytes and is divided by 1000 three times (decimal GB), unlike
 					// RAM, which uses 1024. For example, 500107862016 bytes gives 500 GB.
 					info_textBox.Text += (Math.Round (Convert.ToDouble(wmi_HW["Size"]) / 1000 / 1000 / 1000)) + " GB";
-					info_textBox.Text += strGPU ;
+					info_textBox.Text += strNewLine ;
 				}
 			}
 			catch (ManagementException err)
 			{
 				info_textBox.Text += "error: " + err.Message;
 			}
-			info_textBox.Text += strGPU ;
+			info_textBox.Text += strNewLine ;
 			
 			// motherboard serial number; bios serial number for Latitude
-			info_textBox.Text += "SN/BIOS SN:" + strGPU;
+			info_textBox.Text += "SN/BIOS SN:" + strNewLine;
 			// This searcher is built outside the try, unlike the other sections, so only Get()
 			// failures are caught here.
 			searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard");
@@ -159,22 +158,22 @@ namespace HW_info
 						sMasterHDD = sSlaveHDD;
 					}
 				}
-				info_textBox.Text += sMasterHDD + strGPU;
+				info_textBox.Text += sMasterHDD + strNewLine;
 
 				sSlaveHDD = "";
-				info_textBox.Text +=  strGPU + "BIOS version:" ;
+				info_textBox.Text +=  strNewLine + "BIOS version:" ;
 				// This re-runs the Win32_BIOS query still held in searcher, so it must stay after
 				// the serial lookup and before searcher is reassigned.
 				foreach (ManagementObject wmi_HW in searcher.Get())
 				{
 					// Each version is placed on its own line below the "BIOS version:" label.
-					sSlaveHDD += strGPU + wmi_HW["SmBiosBiosVersion"].ToString().Trim();
+					sSlaveHDD += strNewLine + wmi_HW["SmBiosBiosVersion"].ToString().Trim();
 				}
-				info_textBox.Text +=  sSlaveHDD + strGPU + strGPU ;
+				info_textBox.Text +=  sSlaveHDD + strNewLine + strNewLine ;
 			}
 			catch (ManagementException err)
 			{
-				info_textBox.Text += "error: " + err.Message + strGPU;
+				info_textBox.Text += "error: " + err.Message + strNewLine;
 			}
 
 			info_textBox.Text += "Monitor:";
@@ -184,13 +183,13 @@ namespace HW_info
 				searcher = new ManagementObjectSearcher("SELECT Name,DeviceID FROM Win32_DesktopMonitor");
 				foreach (ManagementObject wmi_HW in searcher.Get())
 				{
-					strHW += strGPU + wmi_HW["Name"].ToString().Trim();
+					strHW += strNewLine + wmi_HW["Name"].ToString().Trim();
 				}
 				info_textBox.Text += strHW;
 			}
 			catch (ManagementException err)
 			{
-				info_textBox.Text += strGPU + "error: " + err.Message + strGPU;
+				info_textBox.Text += strNewLine + "error: " + err.Message + strNewLine;
 			}
 		}
 		// http://www.geekpedia.com/tutorial264_Set-Icon-for-Form-or-Window-C-Sharp.html
