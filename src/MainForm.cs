@@ -18,7 +18,7 @@ namespace HW_info
 		public MainForm()
 		{
 			// The InitializeComponent() call is required for Windows Forms designer support.
-			string strHW , strSM , sMasterHDD , sSlaveHDD , strNewLine ;
+			string strHW , strSM , sBoardSN , sBIOS , strNewLine ;
 			long amountOfMemory ;
 			float gbRAM ;
 			ManagementObjectSearcher searcher ;
@@ -124,52 +124,52 @@ namespace HW_info
 			// This searcher is built outside the try, unlike the other sections, so only Get()
 			// failures are caught here.
 			searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard");
-			sMasterHDD = "";
+			sBoardSN = "";
 			try
 			{
 				foreach (ManagementObject wmi_HW in searcher.Get())
 				{
 					if (wmi_HW["SerialNumber"] != null) {
-						sMasterHDD += wmi_HW["SerialNumber"].ToString().Trim();
+						sBoardSN += wmi_HW["SerialNumber"].ToString().Trim();
 					} 
 				}
 				searcher = new ManagementObjectSearcher("SELECT SmBiosBiosVersion,SerialNumber FROM Win32_BIOS");
-				sSlaveHDD = "";
+				sBIOS = "";
 				foreach (ManagementObject wmi_HW in searcher.Get())
 				{
 					if (wmi_HW["SerialNumber"] != null) {
-						sSlaveHDD += wmi_HW["SerialNumber"].ToString().Trim();
+						sBIOS += wmi_HW["SerialNumber"].ToString().Trim();
 					} 
 				}
-				if (sMasterHDD.Equals(sSlaveHDD)) {
-					sSlaveHDD = "";
+				if (sBoardSN.Equals(sBIOS)) {
+					sBIOS = "";
 				} 
 				// An empty firmware serial is also contained in any string, so this clears it as
 				// well. Only a firmware serial that differs from and is not part of the board
 				// serial gets appended.
-				if (sMasterHDD.Contains(sSlaveHDD)) {
-					sSlaveHDD = "";
+				if (sBoardSN.Contains(sBIOS)) {
+					sBIOS = "";
 				}
-				if (sSlaveHDD.Trim().Length > 0) {
-					if (sMasterHDD.Length>0) {
+				if (sBIOS.Trim().Length > 0) {
+					if (sBoardSN.Length>0) {
 						// The joined result looks like "board : firmware".
-						sMasterHDD = sMasterHDD + " : " + sSlaveHDD;  
+						sBoardSN = sBoardSN + " : " + sBIOS;  
 					} else {
-						sMasterHDD = sSlaveHDD;
+						sBoardSN = sBIOS;
 					}
 				}
-				info_textBox.Text += sMasterHDD + strNewLine;
+				info_textBox.Text += sBoardSN + strNewLine;
 
-				sSlaveHDD = "";
+				sBIOS = "";
 				info_textBox.Text +=  strNewLine + "BIOS version:" ;
 				// This re-runs the Win32_BIOS query still held in searcher, so it must stay after
 				// the serial lookup and before searcher is reassigned.
 				foreach (ManagementObject wmi_HW in searcher.Get())
 				{
 					// Each version is placed on its own line below the "BIOS version:" label.
-					sSlaveHDD += strNewLine + wmi_HW["SmBiosBiosVersion"].ToString().Trim();
+					sBIOS += strNewLine + wmi_HW["SmBiosBiosVersion"].ToString().Trim();
 				}
-				info_textBox.Text +=  sSlaveHDD + strNewLine + strNewLine ;
+				info_textBox.Text +=  sBIOS + strNewLine + strNewLine ;
 			}
 			catch (ManagementException err)
 			{
