@@ -201,9 +201,7 @@ namespace HW_info
 		void MainFormResize(object sender, EventArgs e)
 		{
 			int x, y ;
-			Size x1 ;
-			x1 = base.Size ;
-			x = x1.Width;
+			x = base.Size.Width;
 			y = base.Size.Height ;
 			// The text box follows the window size minus the margin captured in the constructor.
 			// MinimumSize keeps that margin from going negative.
